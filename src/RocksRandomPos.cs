@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class RocksRandomPos : MonoBehaviour
+{
+    public GameObject rockOne;
+    public GameObject rockTwo;
+
+    private Vector3 randomPosX;
+
+    private Vector3 randomPosition(GameObject rockObject)
+    {
+        // Only x changes, within ±6.25, keeping y and z as placed.
+        randomPosX = new Vector3(Random.Range(-6.25f, 6.25f), rockObject.transform.position.y, rockObject.transform.position.z);
+        return randomPosX; 
+    }
+
+    void Start()
+    {
+        rockOne.transform.position = randomPosition(rockOne);
+        rockTwo.transform.position = randomPosition(rockTwo);
+    }
+}
