@@ -1,0 +1,53 @@
+// Test helper: a fresh start of the game through the host's scenes, then taps and frames.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+    /// <summary>As a new start of the program on a machine with no saved progress: statics back to their first values.</summary>
+    public static void Start(bool keepPrefs = false)
+    {
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+        }
+        Time.time = 0;
+        Time.timeScale = 1;
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Engine.quitRequested = false;
+        Social.signInAvailable = true;
+        Social.scores.Clear();
+        Social.progress.Clear();
+        if (!keepPrefs) PlayerPrefs.DeleteAll();
+        Scenes.Register();
+        Engine.LoadScene(Scenes.title);
+        Frames(1);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Engine.Frame();
+    }
+
+    public static void Tap(float x, float y)
+    {
+        Engine.tap = new Vector2(x, y);
+        Engine.Frame();
+    }
+
+    public static string Screen { get { return Program.ScreenText(); } }
+
+    /// <summary>The start button of the title scene.</summary>
+    public static void StartRound()
+    {
+        Tap(640, 600);
+        Frames(1);
+    }
+}
