@@ -1,6 +1,7 @@
 // The host: does the engine's part for the game's scripts. It loads the title scene, then reads one
 // command a line from standard input until "quit" or the end of input, and saves PlayerPrefs on exit.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -67,27 +68,38 @@ public static class Program
     {
         var text = new StringBuilder("screen " + Screen.width + "x" + Screen.height + " " + Engine.loadedScene + "\n");
         var drawn = GUI.drawn;
+        var joined = new bool[drawn.Count];
+        var printed = new HashSet<string>();
         for (int i = 0; i < drawn.Count; i++)
         {
+            if (joined[i]) continue;
             GUI.Drawn draw = drawn[i];
+            string line;
             if (draw.text != null)
             {
-                text.Append("  label \"" + draw.text + "\" " + Place(draw.rect) + "\n");
+                line = "  label \"" + draw.text + "\" " + Place(draw.rect);
             }
             else if (Scenes.glyphs.Contains(draw.texture))
             {
+                // A run goes on with the next glyph drawn right after the last one on the same row;
+                // other textures drawn in between are passed over.
                 string run = draw.texture.name;
-                while (i + 1 < drawn.Count && Scenes.glyphs.Contains(drawn[i + 1].texture) && drawn[i + 1].rect.y == draw.rect.y
-                    && Math.Abs(drawn[i + 1].rect.x - drawn[i].rect.x - drawn[i].rect.width) < 0.5f)
+                Rect last = draw.rect;
+                for (int j = i + 1; j < drawn.Count && !(Scenes.glyphs.Contains(drawn[j].texture) && !joined[j]
+                    && (drawn[j].rect.y != last.y || Math.Abs(drawn[j].rect.x - last.x - last.width) > 0.5f)); j++)
                 {
-                    run += drawn[++i].texture.name;
+                    if (!Scenes.glyphs.Contains(drawn[j].texture)) continue;
+                    run += drawn[j].texture.name;
+                    last = drawn[j].rect;
+                    joined[j] = true;
                 }
-                text.Append("  text \"" + run + "\" " + Place(draw.rect) + "\n");
+                line = "  text \"" + run + "\" " + Place(draw.rect);
             }
             else
             {
-                text.Append("  " + (draw.texture == null ? "(none)" : draw.texture.name) + " " + Place(draw.rect) + "\n");
+                line = "  " + (draw.texture == null ? "(none)" : draw.texture.name) + " " + Place(draw.rect);
             }
+            if (printed.Add(line)) text.Append(line + "\n");
         }
         text.Append("  images: " + string.Join(", ", Scenes.images.Select(image => image.name + (image.enabled ? " on" : " off"))) + "\n");
         if (AdsManager.bannerView != null && AdsManager.bannerView.shown) text.Append("  banner ad shown\n");
