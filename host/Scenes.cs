@@ -251,7 +251,9 @@ public static class Scenes
         poles.scanner = scanner;
 
         GameObject rock = Make("LavaRock", Vector3.zero, null, "Enemy");
-        rock.AddComponent<Rigidbody>().mass = 5;
+        Rigidbody rockBody = rock.AddComponent<Rigidbody>();
+        rockBody.mass = 5;
+        rockBody.drag = 0.1f;
         Box(rock, Vector3.one, false);
         rock.AddComponent<LavaRockBehaviour>().smokeParticles = Particles("smokeParticles", rock.transform, true);
         GameObject shadow = Make("RockShadow", Vector3.zero, null, "LavaRockShadow");

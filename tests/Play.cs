@@ -22,6 +22,7 @@ static class Play
         Time.timeScale = 1;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Engine.quitRequested = false;
+        Engine.tiltX = 0;
         Social.signInAvailable = true;
         Social.scores.Clear();
         Social.progress.Clear();
@@ -49,5 +50,30 @@ static class Play
     {
         Tap(640, 600);
         Frames(1);
+    }
+}
+
+static class Round
+{
+    public static GameObject Player { get { return Camera.main.GetComponent<GameManager>().player; } }
+
+    /// <summary>Runs frames until the end screen shows.</summary>
+    public static void PlayToTheEnd()
+    {
+        for (int i = 0; i < 60000 && !GameManager.showScore; i++) Engine.Frame();
+        Assert.True(GameManager.showScore);
+        Play.Frames(2);
+    }
+
+    public static void Retry() { Play.Tap(100, 650); Play.Frames(1); }
+    public static void Title() { Play.Tap(1160, 650); Play.Frames(1); }
+
+    public static int CheckValue(int value) { return ShopManager.ItsASecretToEverybody(value); }
+
+    /// <summary>Saves a count with its check value, as the scripts do.</summary>
+    public static void Save(string key, string checkKey, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
+        PlayerPrefs.SetInt(checkKey, CheckValue(value));
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the 3D engine's physics, plainly: bodies move by their velocity and fall under gravity,
+// Stand-in for the 3D engine's physics, plainly: bodies move by their velocity, slowed by their drag,
+// and fall under gravity;
 // box colliders are world-space boxes (rotation ignored), a body landing on a static box rests on it,
 // and a new overlap sends OnTriggerEnter or OnCollisionEnter to both objects.
 using System;
@@ -13,6 +14,7 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool useGravity = true;
         public float mass = 1;
+        public float drag;
 
         public void AddForce(Vector3 force)
         {
@@ -77,6 +79,7 @@ namespace UnityEngine
                 {
                     body.velocity.y += gravity * deltaTime;
                 }
+                body.velocity = body.velocity * Math.Max(0, 1 - body.drag * deltaTime);
                 BoxCollider own = body.GetComponent<BoxCollider>();
                 float bottomBefore = own == null ? 0 : own.bounds.min.y;
                 body.transform.position = body.transform.position + body.velocity * deltaTime;

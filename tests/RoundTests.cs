@@ -1,0 +1,186 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RoundTests
+{
+    static GameObject StartWithoutRocks()
+    {
+        Play.Start();
+        Play.StartRound();
+        LavaRocksSpawner.lavaRockPool.Clear();
+        return Round.Player;
+    }
+
+    [Fact]
+    public void ARoundEndsOnItsEndScreenSavesTheBestAndRetryStartsTheNext()
+    {
+        Play.Start();
+        Play.StartRound();
+        Round.PlayToTheEnd();
+        int total = GameManager.gameScore + GameManager.coinsTotal;
+        Assert.Contains("text \"" + GameManager.gameScore + " meters + " + GameManager.coinsTotal + " coins:\"", Play.Screen);
+        Assert.Contains("text \"" + total + "\"", Play.Screen);
+        Assert.Equal(total, PlayerPrefs.GetInt("highScore"));
+        Assert.Equal(Round.CheckValue(total), PlayerPrefs.GetInt("itsASecretToEverybody"));
+        Assert.Equal(total, Social.scores[SocialLogin.leaderboardID]["local"]);
+        Assert.True(AdsManager.interstitial.shown);
+
+        int coins = GameManager.coinsTotal;
+        Round.Retry();
+        Assert.Equal(Scenes.game, Engine.loadedScene);
+        Assert.Equal(coins, ShopManager.GetCoins());
+        Assert.Contains("text \" Best: " + total + "\"", Play.Screen);
+        Assert.Contains("btnPause", Play.Screen);
+    }
+
+    [Fact]
+    public void ThePlayerRunsSpeedsUpSteersWithinTheBoundsAndJumps()
+    {
+        GameObject player = StartWithoutRocks();
+        PlayerControls controls = player.GetComponent<PlayerControls>();
+        float z = player.transform.position.z;
+        Play.Frames(50);
+        Assert.InRange(player.transform.position.z - z, 19f, 21f);
+        Play.Frames(220);
+        Assert.Equal(20.45f, controls.moveSpeed, 3);
+
+        Engine.tiltX = 1;
+        Play.Frames(100);
+        Assert.InRange(player.transform.position.x, 7.15f, 7.4f);
+        Engine.tiltX = -1;
+        Play.Frames(200);
+        Assert.InRange(player.transform.position.x, -7.4f, -7.15f);
+        Engine.tiltX = 0;
+
+        Play.Tap(640, 300);
+        Play.Frames(5);
+        Assert.True(player.transform.position.y > 0.7f);
+        Play.Frames(100);
+        Assert.Equal(0.5f, player.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void TheTrackNeverRunsOut()
+    {
+        GameObject player = StartWithoutRocks();
+        Assert.Equal(5, EnvironmentSpawner.environmentObjectsTotalAmount);
+        Play.Frames(3 * 60 * 50);
+        Assert.False(GameManager.showScore);
+        Assert.True(player.transform.position.z > 4000);
+        Assert.True(GameManager.newSpawnPos.z > player.transform.position.z + 100);
+    }
+
+    [Fact]
+    public void ACoinRunThroughCountsOncePlaysItsSoundAndGoesBackToThePool()
+    {
+        GameObject player = StartWithoutRocks();
+        Play.Frames(100);
+        GameObject coin = CoinSpawner.coinPool.First(c => c.name == "Coin(Clone)");
+        CoinSpawner.coinPool.Remove(coin);
+        coin.transform.position = new Vector3(player.transform.position.x, 1, player.transform.position.z + 5);
+        coin.SetActive(true);
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Play.Frames(25);
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.Equal(1, GameManager.coinsTotal);
+        Assert.False(coin.activeSelf);
+        Assert.Contains(coin, CoinSpawner.coinPool);
+        Assert.Contains("[sound] coinSfx", log.ToString());
+        Assert.Contains("iconCoin", Play.Screen);
+    }
+
+    [Fact]
+    public void RocksFallAheadWithTheirShadowsAndFallenOnesGoBackToThePool()
+    {
+        Play.Start();
+        Play.StartRound();
+        GameObject player = Round.Player;
+        while (!Engine.Active<LavaRockBehaviour>().Any()) Play.Frames(1);
+        LavaRockBehaviour rock = Engine.Active<LavaRockBehaviour>().Single();
+        Assert.True(rock.transform.position.z > player.transform.position.z + 72);
+        Assert.True(rock.transform.position.y > 70);
+        Play.Frames(50);
+        Vector3 shadow = rock.lavaRockShadow.transform.position;
+        Assert.Equal(rock.transform.position.x, shadow.x);
+        Assert.InRange(shadow.z - rock.transform.position.z, -0.5f, 0.5f);
+
+        rock.transform.position = new Vector3(player.transform.position.x, -36, player.transform.position.z);
+        Play.Frames(5);
+        Assert.False(rock.gameObject.activeSelf);
+        Assert.Contains(rock.gameObject, LavaRocksSpawner.lavaRockPool);
+        Transform outOfBounds = Engine.Active<OutOfBounds>().Single().transform;
+        Assert.Equal(player.transform.position.z, outOfBounds.position.z, 1);
+        Assert.Equal(-40f, outOfBounds.position.y);
+    }
+
+    [Fact]
+    public void WalledStretchesGetHousesAndPolesOnAlternatingSides()
+    {
+        StartWithoutRocks();
+        Play.Frames(40 * 50);
+        Assert.Empty(PoleSpawner.polePool);
+        float[] poles = Engine.Active<Transform>().Where(t => t.name == "Pole(Clone)").Select(t => t.position.x).ToArray();
+        Assert.Equal(3, poles.Length);
+        Assert.Contains(8.9f, poles);
+        Assert.Contains(-8.9f, poles);
+        var houses = Engine.Active<HouseCheck>().Select(h => h.transform.parent).ToList();
+        Assert.NotEmpty(houses);
+        Assert.All(houses, house => Assert.Equal(50.5f, Math.Abs(house.position.x)));
+    }
+
+    [Fact]
+    public void FallingBelowTheTrackEndsTheRound()
+    {
+        GameObject player = StartWithoutRocks();
+        Play.Frames(10);
+        player.transform.position = new Vector3(0, -20, player.transform.position.z);
+        Play.Frames(150);
+        Assert.True(GameManager.showScore);
+        Assert.True(GameManager.stopMovement);
+    }
+
+    [Fact]
+    public void TheBestOnlyRisesAndATamperedBestIsReset()
+    {
+        Play.Start();
+        Round.Save("highScore", "itsASecretToEverybody", 100000);
+        Play.StartRound();
+        Round.PlayToTheEnd();
+        Assert.Equal(100000, PlayerPrefs.GetInt("highScore"));
+        Round.Retry();
+        Assert.Contains("text \" Best: 100000\"", Play.Screen);
+
+        Play.Start();
+        PlayerPrefs.SetInt("highScore", 500);
+        Play.StartRound();
+        Assert.Contains("text \" Best: 0\"", Play.Screen);
+        Assert.Equal(0, PlayerPrefs.GetInt("highScore"));
+        Assert.Equal(Round.CheckValue(0), PlayerPrefs.GetInt("itsASecretToEverybody"));
+    }
+
+    [Fact]
+    public void RetryAndTitleBankTheRoundsCoinsOnce()
+    {
+        Play.Start();
+        Play.StartRound();
+        Round.PlayToTheEnd();
+        GameManager.coinsTotal = 7;
+        Play.Frames(10);
+        Round.Title();
+        Assert.Equal(Scenes.title, Engine.loadedScene);
+        Assert.Equal(7, ShopManager.GetCoins());
+        Assert.Contains("btnStart", Play.Screen);
+
+        Play.StartRound();
+        Round.PlayToTheEnd();
+        GameManager.coinsTotal = 3;
+        Play.Frames(10);
+        Round.Retry();
+        Assert.Equal(10, ShopManager.GetCoins());
+        Assert.Equal(0, GameManager.coinsTotal);
+    }
+}
