@@ -45,6 +45,16 @@ static class Play
 
     public static string Screen { get { return Program.ScreenText(); } }
 
+    /// <summary>What the game printed while the action ran.</summary>
+    public static string Printed(Action action)
+    {
+        var old = Console.Out;
+        var log = new System.IO.StringWriter();
+        Console.SetOut(log);
+        try { action(); } finally { Console.SetOut(old); }
+        return log.ToString();
+    }
+
     /// <summary>The start button of the title scene.</summary>
     public static void StartRound()
     {
@@ -62,6 +72,17 @@ static class Round
     {
         for (int i = 0; i < 60000 && !GameManager.showScore; i++) Engine.Frame();
         Assert.True(GameManager.showScore);
+        Play.Frames(2);
+    }
+
+    /// <summary>Ends the round as a rock hit does, with the player stopped score points from the start.</summary>
+    public static void EndAt(int score)
+    {
+        GameManager.stopMovement = true;
+        Play.Frames(1);
+        Player.transform.position = new Vector3(0, 0.5f, score * 10 + 5);
+        Play.Frames(1);
+        GameManager.showScore = true;
         Play.Frames(2);
     }
 

@@ -82,14 +82,11 @@ public class RoundTests
         CoinSpawner.coinPool.Remove(coin);
         coin.transform.position = new Vector3(player.transform.position.x, 1, player.transform.position.z + 5);
         coin.SetActive(true);
-        var log = new StringWriter();
-        Console.SetOut(log);
-        Play.Frames(25);
-        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        string printed = Play.Printed(() => Play.Frames(25));
         Assert.Equal(1, GameManager.coinsTotal);
         Assert.False(coin.activeSelf);
         Assert.Contains(coin, CoinSpawner.coinPool);
-        Assert.Contains("[sound] coinSfx", log.ToString());
+        Assert.Contains("[sound] coinSfx", printed);
         Assert.Contains("iconCoin", Play.Screen);
     }
 
