@@ -14,6 +14,7 @@ public class ItemTests
         Round.Save("WarpItem", "WarpItemSecret", warps);
         Play.StartRound();
         if (!rocks) LavaRocksSpawner.lavaRockPool.Clear();
+        Engine.Active<CoinSpawner>().Single().enabled = false;
         Play.Frames(10);
         return Round.Player.GetComponent<PlayerControls>();
     }

@@ -67,10 +67,15 @@ static class Round
 {
     public static GameObject Player { get { return Camera.main.GetComponent<GameManager>().player; } }
 
-    /// <summary>Runs frames until the end screen shows.</summary>
-    public static void PlayToTheEnd()
+    /// <summary>Drops a pooled rock on the track just ahead of the player and runs into it.</summary>
+    public static void HitARock()
     {
-        for (int i = 0; i < 60000 && !GameManager.showScore; i++) Engine.Frame();
+        Play.Frames(100);
+        GameObject rock = LavaRocksSpawner.lavaRockPool[0];
+        LavaRocksSpawner.lavaRockPool.RemoveAt(0);
+        rock.transform.position = Player.transform.position + new Vector3(0, 0.5f, 8);
+        rock.SetActive(true);
+        for (int i = 0; i < 100 && !GameManager.showScore; i++) Engine.Frame();
         Assert.True(GameManager.showScore);
         Play.Frames(2);
     }

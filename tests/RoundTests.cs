@@ -6,11 +6,13 @@ using Xunit;
 
 public class RoundTests
 {
-    static GameObject StartWithoutRocks()
+    /// <summary>A round with no rocks and no coins or pickups coming.</summary>
+    static GameObject StartOnAnEmptyTrack()
     {
         Play.Start();
         Play.StartRound();
         LavaRocksSpawner.lavaRockPool.Clear();
+        Engine.Active<CoinSpawner>().Single().enabled = false;
         return Round.Player;
     }
 
@@ -19,7 +21,7 @@ public class RoundTests
     {
         Play.Start();
         Play.StartRound();
-        Round.PlayToTheEnd();
+        Round.HitARock();
         int total = GameManager.gameScore + GameManager.coinsTotal;
         Assert.Contains("text \"" + GameManager.gameScore + " meters + " + GameManager.coinsTotal + " coins:\"", Play.Screen);
         Assert.Contains("text \"" + total + "\"", Play.Screen);
@@ -39,7 +41,7 @@ public class RoundTests
     [Fact]
     public void ThePlayerRunsSpeedsUpSteersWithinTheBoundsAndJumps()
     {
-        GameObject player = StartWithoutRocks();
+        GameObject player = StartOnAnEmptyTrack();
         PlayerControls controls = player.GetComponent<PlayerControls>();
         float z = player.transform.position.z;
         Play.Frames(50);
@@ -65,7 +67,7 @@ public class RoundTests
     [Fact]
     public void TheTrackNeverRunsOut()
     {
-        GameObject player = StartWithoutRocks();
+        GameObject player = StartOnAnEmptyTrack();
         Assert.Equal(5, EnvironmentSpawner.environmentObjectsTotalAmount);
         Play.Frames(3 * 60 * 50);
         Assert.False(GameManager.showScore);
@@ -76,7 +78,7 @@ public class RoundTests
     [Fact]
     public void ACoinRunThroughCountsOncePlaysItsSoundAndGoesBackToThePool()
     {
-        GameObject player = StartWithoutRocks();
+        GameObject player = StartOnAnEmptyTrack();
         Play.Frames(100);
         GameObject coin = CoinSpawner.coinPool.First(c => c.name == "Coin(Clone)");
         CoinSpawner.coinPool.Remove(coin);
@@ -117,7 +119,7 @@ public class RoundTests
     [Fact]
     public void WalledStretchesGetHousesAndPolesOnAlternatingSides()
     {
-        StartWithoutRocks();
+        StartOnAnEmptyTrack();
         Play.Frames(40 * 50);
         Assert.Empty(PoleSpawner.polePool);
         float[] poles = Engine.Active<Transform>().Where(t => t.name == "Pole(Clone)").Select(t => t.position.x).ToArray();
@@ -132,7 +134,7 @@ public class RoundTests
     [Fact]
     public void FallingBelowTheTrackEndsTheRound()
     {
-        GameObject player = StartWithoutRocks();
+        GameObject player = StartOnAnEmptyTrack();
         Play.Frames(10);
         player.transform.position = new Vector3(0, -20, player.transform.position.z);
         Play.Frames(150);
@@ -146,7 +148,7 @@ public class RoundTests
         Play.Start();
         Round.Save("highScore", "itsASecretToEverybody", 100000);
         Play.StartRound();
-        Round.PlayToTheEnd();
+        Round.HitARock();
         Assert.Equal(100000, PlayerPrefs.GetInt("highScore"));
         Round.Retry();
         Assert.Contains("text \" Best: 100000\"", Play.Screen);
@@ -164,7 +166,7 @@ public class RoundTests
     {
         Play.Start();
         Play.StartRound();
-        Round.PlayToTheEnd();
+        Round.HitARock();
         GameManager.coinsTotal = 7;
         Play.Frames(10);
         Round.Title();
@@ -173,7 +175,7 @@ public class RoundTests
         Assert.Contains("btnStart", Play.Screen);
 
         Play.StartRound();
-        Round.PlayToTheEnd();
+        Round.HitARock();
         GameManager.coinsTotal = 3;
         Play.Frames(10);
         Round.Retry();
