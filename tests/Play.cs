@@ -27,9 +27,17 @@ static class Play
         Social.scores.Clear();
         Social.progress.Clear();
         if (!keepPrefs) PlayerPrefs.DeleteAll();
+        else Restart();
         Scenes.Register();
         Engine.LoadScene(Scenes.title);
         Frames(1);
+    }
+
+    /// <summary>As the program's end and a new start: the preferences are saved to their file and read again.</summary>
+    public static void Restart()
+    {
+        PlayerPrefs.Save();
+        typeof(PlayerPrefs).GetField("values", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
 
     public static void Frames(int count)
