@@ -101,7 +101,7 @@ public static class Program
             }
             if (printed.Add(line)) text.Append(line + "\n");
         }
-        text.Append("  images: " + string.Join(", ", Scenes.images.Select(image => image.name + (image.enabled ? " on" : " off"))) + "\n");
+        if (Scenes.images.Count > 0) text.Append("  images: " + string.Join(", ", Scenes.images.Select(image => image.name + (image.enabled ? " on" : " off"))) + "\n");
         if (AdsManager.bannerView != null && AdsManager.bannerView.shown) text.Append("  banner ad shown\n");
         if (AdsManager.interstitial != null && AdsManager.interstitial.shown) text.Append("  interstitial ad shown\n");
         return text.ToString();

@@ -47,13 +47,11 @@ namespace UnityEngine
         public Collider collider;
 
         public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
@@ -158,7 +156,7 @@ namespace UnityEngine
                 if (hit && !inside && near <= best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = collider, distance = near };
+                    hitInfo = new RaycastHit { collider = collider };
                 }
             }
             return hitInfo.collider != null;
