@@ -166,10 +166,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        /// <summary>The machine's id, stable across runs on one machine.</summary>
-        public static string deviceUniqueIdentifier
-        {
-            get { return File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName; }
-        }
+        /// <summary>The machine's id, stable across runs on one machine; read once.</summary>
+        public static readonly string deviceUniqueIdentifier = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
     }
 }
