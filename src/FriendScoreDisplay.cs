@@ -83,7 +83,7 @@ public class FriendScoreDisplay : MonoBehaviour
             friendGameScore = friendClosestScore - GameManager.gameScore;
             // The avatar sits near the top-right corner, 1% of the screen width plus 75 px in from
             // the right edge.
-            GUI.DrawTexture(new Rect(Screen.width - Screen.width * 0.01f - 130f / 2 - 10, spacer, 70f, 70), friendScoresList[lowestFriendIndex].friendAvatar);
+            GUI.DrawTexture(new Rect(Screen.width - Screen.width * 0.01f - 130f / 2 - 10, spacer, 70f, 70), friendScoresList[lowestFriendIndex].friendAvatar != null ? friendScoresList[lowestFriendIndex].friendAvatar : Camera.main.GetComponent<SocialLogin>().psLogo);
             string stringUsername = friendScoresList[lowestFriendIndex].friendUsername.ToString();
             char[] charUsername = stringUsername.ToCharArray();
             if (checkFriendUsernameLengthOnce == false)
@@ -146,11 +146,13 @@ public class FriendScoreDisplay : MonoBehaviour
                 }
             }
 
-            // Once the score is reached, that entry is removed so the next lowest score is shown
-            // on the following frame; with none left, nothing is drawn.
+            // Once the score is reached, that entry is removed so the next lowest score and name
+            // are shown and measured on the following frame; with none left, nothing is drawn.
             if (GameManager.gameScore >= friendClosestScore)
             {
                 friendScoresList.Remove(friendScoresList[lowestFriendIndex]);
+                totalLetterWidth = 0;
+                checkFriendUsernameLengthOnce = false;
                 friendScoresList.OrderBy(x => x.friendScore);
             }
         }

@@ -6,8 +6,8 @@ public class LavaRockBehaviour : MonoBehaviour
     public Projector lavaRockShadow;
 
     /// <summary>
-    /// This value is static and shared by every rock. A spawn sets it for all active rocks, and any
-    /// rock dropping below -2.35 zeroes it for all.
+    /// This value is static and shared by every rock. A spawn sets it for all active rocks; a rock
+    /// below -2.35 gets no push of its own.
     /// </summary>
     public static float moveSpeed;
 
@@ -18,11 +18,11 @@ public class LavaRockBehaviour : MonoBehaviour
     ///////////////
     void FixedUpdate()
     {
-        totalRigidbodyVelocity = new Vector3(0, 0, moveSpeed);
+        totalRigidbodyVelocity = new Vector3(0, 0, transform.position.y < -2.35f ? 0f : moveSpeed); //stop the movement below -2.35
         if (GameManager.stopMovement == false)
         {
 
-            // The push is applied every physics step along z. It stops adding once moveSpeed is 0.
+            // The push is applied every physics step along z. It stops adding once the rock is below -2.35.
             GetComponent<Rigidbody>().AddForce(totalRigidbodyVelocity);
 
             if (transform.position.y < -60f)
@@ -33,12 +33,6 @@ public class LavaRockBehaviour : MonoBehaviour
                     LavaRocksSpawner.lavaRockPool.Add(gameObject);
                 }
                 this.gameObject.SetActive(false);
-            }
-
-            //stop the movement
-            if (transform.position.y < -2.35f)
-            {
-                moveSpeed = 0f;
             }
         }
         else if (GameManager.stopMovement == true)

@@ -200,9 +200,9 @@ public class LeaderBoardManager : MonoBehaviour
                 {
                     if (SocialLogin.leaderboardScores.Length > 0 || SocialLogin.leaderboardScores != null)
                     {
-                        // Friends are counted once, as the non-empty entries. Later score loads
-                        // are not recounted.
-                        if (leaderboardFriendsLoaded == false)
+                        // Friends are counted once the scores have loaded, as the non-empty
+                        // entries. Later score loads are not recounted.
+                        if (leaderboardFriendsLoaded == false && SocialLogin.loadScoresDone == true)
                         {
                             for (int i = 0; i < SocialLogin.leaderboardScores.Length; i++)
                             {
@@ -248,9 +248,12 @@ public class LeaderBoardManager : MonoBehaviour
                                         if (SocialLogin.userAvatars == null)
                                         {
                                             // With no avatar array, one holding the psLogo
-                                            // fallback is created and drawn.
-                                            SocialLogin.userAvatars = new Texture2D[1];
-                                            SocialLogin.userAvatars[0] = Camera.main.GetComponent<SocialLogin>().psLogo;
+                                            // fallback for every entry is created and drawn.
+                                            SocialLogin.userAvatars = new Texture2D[SocialLogin.leaderboardScores.Length];
+                                            for (int k = 0; k < SocialLogin.userAvatars.Length; k++)
+                                            {
+                                                SocialLogin.userAvatars[k] = Camera.main.GetComponent<SocialLogin>().psLogo;
+                                            }
 
                                             GUI.DrawTexture(new Rect(0, yFloatPos, avatarWidth, avatarHeight), SocialLogin.userAvatars[0]);
                                         }
@@ -281,6 +284,7 @@ public class LeaderBoardManager : MonoBehaviour
                             }
                         }
                     }
+                    GUI.EndScrollView();
                 }
                 else // if the user does NOT have an authenticated account
                 {
@@ -300,7 +304,6 @@ public class LeaderBoardManager : MonoBehaviour
                         charWidth = charWidth + charTexture.width;
                     }
                 }
-                GUI.EndScrollView();
 
                 if (GUI.Button(new Rect((Screen.width / 2) - 128, Screen.height - (leaderboardBtnTexture.height / 2 + 5f), 256, 61), leaderboardBtnTexture, GUIStyle.none))
                 {

@@ -247,12 +247,15 @@ public class Options : MonoBehaviour
 					{
 						soundEffects.PlayButtonSfx ();
 						// Wipes every saved key, including unlocks and skin checks; the next Start
-						// then writes the zero flags and their checks again. The item counts are
-						// static, so they are cleared by hand.
+						// then writes the zero flags and their checks again. The item counts and
+						// skin flags are static, so they are cleared by hand.
 						PlayerPrefs.DeleteAll ();
 						ShopManager.speedUpItemAmount = 0;
 						ShopManager.cleanScreenItemAmount = 0;
 						ShopManager.warpItemAmount = 0;
+						defaultSkinActive = true;
+						ninjaSkinActive = false;
+						pirateSkinActive = false;
 						showDelMsg = false;
 						showDelBtn = true;
 						TitleScreenBehaviours.showStartBtn = true;

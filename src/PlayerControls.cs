@@ -38,8 +38,6 @@ public class PlayerControls : MonoBehaviour
 
 	void jump()
 	{
-		isGrounded = false;
-		
 		Vector3 Velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
 		GetComponent<Rigidbody>().velocity = Velocity;
 		
@@ -49,7 +47,7 @@ public class PlayerControls : MonoBehaviour
 
 		RaycastHit tempRayHit;
 
-		if (!Physics.Raycast(transform.position, -Vector3.up, out tempRayHit, raycastLength))
+		if (Physics.Raycast(transform.position, -Vector3.up, out tempRayHit, raycastLength))
 		{
 			if (tempRayHit.transform.tag == "Environment") 
 			{

@@ -7,8 +7,8 @@ public class PoolManager
     private Dictionary<GameObject, List<GameObject>> pools = new Dictionary<GameObject, List<GameObject>>();
 
     /// <summary>
-    /// Takes the first pooled item; if the list is empty, a fresh instance is made and never added
-    /// to the list.
+    /// Takes the first pooled item; if the list is empty, a fresh instance is made and wired as
+    /// CreatePool does, and never added to the list.
     /// </summary>
     public GameObject GetPoolItem(GameObject prefab)
     {
@@ -26,6 +26,8 @@ public class PoolManager
             {
                 // increase the pool
                 GameObject a = (GameObject) Object.Instantiate(prefab);
+                a.GetComponent<EnvironmentDistanceSpawn>().player = Camera.main.GetComponent<GameManager>().player;
+                a.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner = Camera.main.GetComponent<GameManager>().environmentSpawnerObject;
                 return a;
             }
         }

@@ -58,6 +58,7 @@ public class OverlayTests
         Pause();
         Assert.False(Social.localUser.authenticated);
         Assert.Contains("text \"No Scores\"", Play.Screen);
+        Assert.Contains("leaderboardBtnTexture", Play.Screen);
         Round.EndAt(300);
         Assert.Empty(Social.scores);
         Assert.Empty(Social.progress);

@@ -57,11 +57,22 @@ public class RoundTests
         Assert.InRange(player.transform.position.x, -7.4f, -7.15f);
         Engine.tiltX = 0;
 
-        Play.Tap(640, 300);
-        Play.Frames(5);
-        Assert.True(player.transform.position.y > 0.7f);
-        Play.Frames(100);
+        float tapPeak = JumpPeak(1);
+        Assert.True(tapPeak > 0.7f);
         Assert.Equal(0.5f, player.transform.position.y, 2);
+        Assert.Equal(tapPeak, JumpPeak(30), 2); // a held touch jumps once
+    }
+
+    static float JumpPeak(int framesHeld)
+    {
+        float peak = 0;
+        for (int i = 0; i < 120; i++)
+        {
+            if (i < framesHeld) Engine.tap = new Vector2(640, 300);
+            Engine.Frame();
+            peak = Math.Max(peak, Round.Player.transform.position.y);
+        }
+        return peak;
     }
 
     [Fact]
@@ -106,6 +117,14 @@ public class RoundTests
         Vector3 shadow = rock.lavaRockShadow.transform.position;
         Assert.Equal(rock.transform.position.x, shadow.x);
         Assert.InRange(shadow.z - rock.transform.position.z, -0.5f, 0.5f);
+
+        while (Engine.Active<LavaRockBehaviour>().Count() < 2) Play.Frames(1);
+        Rigidbody falling = Engine.Active<LavaRockBehaviour>().Single(r => r != rock).GetComponent<Rigidbody>();
+        rock.transform.position = new Vector3(player.transform.position.x, -10, player.transform.position.z);
+        rock.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        float pushed = falling.velocity.z;
+        Play.Frames(10);
+        Assert.True(falling.velocity.z > pushed); // a sinking rock does not stop the push of the next
 
         rock.transform.position = new Vector3(player.transform.position.x, -36, player.transform.position.z);
         Play.Frames(5);

@@ -30,12 +30,14 @@ namespace UnityEngine
         public static List<Drawn> drawn = new List<Drawn>();
         static bool tapTaken;
         static Vector2 offset;
+        static int openScrollViews;
 
         internal static void BeginFrame()
         {
             drawn = new List<Drawn>();
             tapTaken = false;
             offset = Vector2.zero;
+            openScrollViews = 0;
         }
 
         static Rect Place(Rect rect)
@@ -70,11 +72,15 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
         {
             offset = new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y);
+            openScrollViews++;
             return scrollPosition;
         }
 
+        /// <summary>As in the engine, ending a scroll view that was never begun is an error.</summary>
         public static void EndScrollView()
         {
+            if (openScrollViews == 0) throw new System.InvalidOperationException("Stack empty.");
+            openScrollViews--;
             offset = Vector2.zero;
         }
     }
