@@ -9,7 +9,6 @@ public class FriendScoreDisplay : MonoBehaviour
     int friendClosestScore;
     int friendGameScore;
     int lowestFriendIndex;
-    float temp;
     public GUIStyle tempStyle;
     public float charX;
 

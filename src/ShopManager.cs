@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 public class ShopManager : MonoBehaviour
 {
@@ -189,7 +188,6 @@ public class ShopManager : MonoBehaviour
         return stringHashInput.GetHashCode();
     }
 
-    private static Dictionary<string, int> kl;
     /// <summary>
     /// Adds collected coins to the saved total and rewrites "secretGold" straight after. If the
     /// total is written without its check value, the next GetCoins call sees a mismatch and sets
@@ -208,7 +206,6 @@ public class ShopManager : MonoBehaviour
         PlayerPrefs.SetInt("secretGold", secretGold);
 
     }
-    private static Dictionary<string, int> km;
     /// <summary>
     /// Returns the saved coin total only when its check value matches. On a mismatch, both keys are
     /// rewritten as zero, so this call has a side effect. A fresh install has no keys, so both
