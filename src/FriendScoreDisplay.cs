@@ -83,7 +83,7 @@ public class FriendScoreDisplay : MonoBehaviour
             // The avatar sits near the top-right corner, 1% of the screen width plus 75 px in from
             // the right edge.
             GUI.DrawTexture(new Rect(Screen.width - Screen.width * 0.01f - 130f / 2 - 10, spacer, 70f, 70), friendScoresList[lowestFriendIndex].friendAvatar != null ? friendScoresList[lowestFriendIndex].friendAvatar : Camera.main.GetComponent<SocialLogin>().psLogo);
-            string stringUsername = friendScoresList[lowestFriendIndex].friendUsername.ToString();
+            string stringUsername = friendScoresList[lowestFriendIndex].friendUsername;
             char[] charUsername = stringUsername.ToCharArray();
             if (checkFriendUsernameLengthOnce == false)
             {

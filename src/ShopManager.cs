@@ -659,10 +659,10 @@ public class ShopManager : MonoBehaviour
                 // The error line stays visible until an item button or the shop button clears it.
                 if (showShopErrorMessage)
                 {
-                    char[] buyAmountToCost6 = shopErrorMessage.ToString().ToCharArray();
+                    char[] buyAmountToCost6 = shopErrorMessage.ToCharArray();
                     // Adds 5 % of the screen width to the start offset. This and the −64 shift
                     // place the message slightly differently from the coin row.
-                    charWidthGameScore = (float)Screen.width * .05f;
+                    charWidthGameScore = Screen.width * .05f;
                     for (int i = 0; i < buyAmountToCost6.Length; i++)
                     {
                         Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyAmountToCost6[i]);
