@@ -52,8 +52,7 @@ public class FriendScoreDisplay : MonoBehaviour
             {
                 tempGo.GetComponent<FriendMarkerHeight>().markerImageObject.GetComponent<Renderer>().material.mainTexture = Camera.main.GetComponent<SocialLogin>().psLogo;
             }
-            Vector3 tempVertical = new Vector3(3f, 20f, 20f);
-            tempGo.transform.eulerAngles = tempVertical;
+            tempGo.transform.eulerAngles = new Vector3(3f, 20f, 20f);
             friendScoreMarkersList.Add(tempGo);
         }
 	}

@@ -62,7 +62,6 @@ public class GameManager : MonoBehaviour {
 	public Texture iconCoin;
 	
 	private Vector3 playerStartPos;
-	private int tempScore;
 	
 	/// <summary>
 	/// Starts at 3 so that the first start tile already takes the switch branch (index 1).
@@ -300,15 +299,13 @@ public class GameManager : MonoBehaviour {
 		// Distance is measured from where the player started, and each side is cut to an int
 		// before subtracting. Ten units make one point: start 0.4 and z 1234.7 give 1234 - 0 =
 		// 1234, so a score of 123.
-		tempScore = (int)player.transform.position.z - (int)playerStartPos.z;
-		gameScore = tempScore / 10;
+		gameScore = ((int)player.transform.position.z - (int)playerStartPos.z) / 10;
 		// The leading space keeps a gap between the label and the digits when drawn with sprite
 		// fonts.
 		string gameScoreInString = " " + gameScore;
 		gameScoreToCharArray = gameScoreInString.ToCharArray();
 		
-		var tempString = coinsTotal.ToString();
-		coinsTotalToCharArray = tempString.ToCharArray();
+		coinsTotalToCharArray = coinsTotal.ToString().ToCharArray();
 	}
 	
 	void OnGUI() {

@@ -27,8 +27,7 @@ public class HouseSpawner : MonoBehaviour
     void sethousePos(GameObject house)
     {
         //positions (Set left and right)
-        Vector3 housePos = new Vector3(257f, 0f, 0f);
-        house.transform.eulerAngles = housePos;
+        house.transform.eulerAngles = new Vector3(257f, 0f, 0f);
         if (placeRight == true)
         {
             placeRight = false;

@@ -38,8 +38,7 @@ public class PlayerControls : MonoBehaviour
 
 	void jump()
 	{
-		Vector3 Velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
-		GetComponent<Rigidbody>().velocity = Velocity;
+		GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
 		
 		// Only tempPos is raised here; it reaches the body when FixedUpdate assigns tempPos as the
 		// velocity after this call.
@@ -51,8 +50,7 @@ public class PlayerControls : MonoBehaviour
 		{
 			if (tempRayHit.transform.tag == "Environment") 
 			{
-				Vector3 Velocity2 = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
-				GetComponent<Rigidbody>().velocity = Velocity2;
+				GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, GetComponent<Rigidbody>().velocity.z);
 				
 				hasJumped = true;
 			}
@@ -77,8 +75,7 @@ public class PlayerControls : MonoBehaviour
 			// During a warp the player is held at a height of 7 and steering is set to 50.
 			currentTime = Time.time;
 
-			Vector3 tempVec3 = new Vector3(transform.position.x, 7f, transform.position.z);
-			transform.position = tempVec3;
+			transform.position = new Vector3(transform.position.x, 7f, transform.position.z);
 			
 			warpParticles.Play();
 

@@ -39,8 +39,7 @@ public class PoleSpawner : MonoBehaviour
     /// </summary>
     private void setPolePos(GameObject pole)
     {
-        var tempEulers = new Vector3(245f, 0f, 0f); // since its the x axes we have to rotate, not the z  
-        pole.transform.eulerAngles = tempEulers;
+        pole.transform.eulerAngles = new Vector3(245f, 0f, 0f); // since its the x axes we have to rotate, not the z  
         if (placeRight)
         {
             placeRight = false;
