@@ -270,11 +270,9 @@ public class LeaderBoardManager : MonoBehaviour
 
                                         if (j == SocialLogin.leaderboardScores[i].ToCharArray().Length - 1)
                                         {
-                                            // Rows step 75 px, matching the default
-                                            // leaderboardScrollLineHeight used for the content
-                                            // height. Changing one without the other misaligns the
-                                            // scroll range.
-                                            yFloatPos = yFloatPos + 75;
+                                            // Rows step one line height, as the content height
+                                            // counts them.
+                                            yFloatPos = yFloatPos + leaderboardScrollLineHeight;
                                         }
                                     }
                                 }
