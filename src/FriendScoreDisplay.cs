@@ -37,23 +37,23 @@ public class FriendScoreDisplay : MonoBehaviour
         friendScoresList.Add(new FriendScores { friendUsername = "Your Offline Score", friendScore = PlayerPrefs.GetInt("highScore"), friendAvatar = Camera.main.GetComponent<SocialLogin>().psLogo });
         friendScoresList.OrderBy(x => x.friendScore);
 
-        foreach (FriendScores tempList in friendScoresList)
+        foreach (FriendScores friend in friendScoresList)
         {
-            Vector3 whereToSpawn = new Vector3(7.75f, 5, tempList.friendScore);
+            Vector3 whereToSpawn = new Vector3(7.75f, 5, friend.friendScore);
             // World depth is ten units per score point, e.g. a score of 120 places the marker at z
             // = 1200.
             whereToSpawn.z = whereToSpawn.z * 10;
-            GameObject tempGo = (GameObject)Instantiate(friendScoreMarker, whereToSpawn, Quaternion.identity);
-            if (tempList.friendAvatar != null)
+            GameObject marker = (GameObject)Instantiate(friendScoreMarker, whereToSpawn, Quaternion.identity);
+            if (friend.friendAvatar != null)
             {
-                tempGo.GetComponent<FriendMarkerHeight>().markerImageObject.GetComponent<Renderer>().material.mainTexture=tempList.friendAvatar;
+                marker.GetComponent<FriendMarkerHeight>().markerImageObject.GetComponent<Renderer>().material.mainTexture=friend.friendAvatar;
             }
             else
             {
-                tempGo.GetComponent<FriendMarkerHeight>().markerImageObject.GetComponent<Renderer>().material.mainTexture = Camera.main.GetComponent<SocialLogin>().psLogo;
+                marker.GetComponent<FriendMarkerHeight>().markerImageObject.GetComponent<Renderer>().material.mainTexture = Camera.main.GetComponent<SocialLogin>().psLogo;
             }
-            tempGo.transform.eulerAngles = new Vector3(3f, 20f, 20f);
-            friendScoreMarkersList.Add(tempGo);
+            marker.transform.eulerAngles = new Vector3(3f, 20f, 20f);
+            friendScoreMarkersList.Add(marker);
         }
 	}
 	

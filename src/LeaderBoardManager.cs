@@ -36,7 +36,7 @@ public class LeaderBoardManager : MonoBehaviour
     private float guiMinimalStartPos;
 
     private bool showHomeConfirmation;
-    private float charWidthGameScore; // The accumulated width of the given texture in a for loop
+    private float accumulatedCharWidth; // The accumulated width of the given texture in a for loop
 
     private AudioManager soundEffects;
 
@@ -139,16 +139,16 @@ public class LeaderBoardManager : MonoBehaviour
 
                     // The text is laid out again on every OnGUI call, so the running width must
                     // start from zero.
-                    charWidthGameScore = 0;
+                    accumulatedCharWidth = 0;
                     for (int i = 0; i < messageToPlayerChars.Length; i++)
                     {
                         //The GUITexture to draw
                         Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", messageToPlayerChars[i]);
 
                         // The text starts 238 px left of centre (-288 + 50) and 64 px above it.
-                        GUI.DrawTexture(new Rect((Screen.width / 2) - 288 + charWidthGameScore + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
+                        GUI.DrawTexture(new Rect((Screen.width / 2) - 288 + accumulatedCharWidth + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
 
-                        charWidthGameScore = charWidthGameScore + charTexture.width;
+                        accumulatedCharWidth = accumulatedCharWidth + charTexture.width;
                     }
 
                     // The Yes button is a square 20% of screen height, 10 px left of centre. No

@@ -91,9 +91,9 @@ public class PoleSpawner : MonoBehaviour
         // init the pool spawner for poles
         for (int i = 0; i < polePoolMaxItems; i++)
         {
-            GameObject g = (GameObject)Instantiate(poleObject, Vector3.zero, Quaternion.identity);
-            g.SetActive(false);
-            polePool.Add(g);
+            GameObject pole = (GameObject)Instantiate(poleObject, Vector3.zero, Quaternion.identity);
+            pole.SetActive(false);
+            polePool.Add(pole);
         }
     }
 

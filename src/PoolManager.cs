@@ -25,10 +25,10 @@ public class PoolManager
             else
             {
                 // increase the pool
-                GameObject a = (GameObject) Object.Instantiate(prefab);
-                a.GetComponent<EnvironmentDistanceSpawn>().player = Camera.main.GetComponent<GameManager>().player;
-                a.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner = Camera.main.GetComponent<GameManager>().environmentSpawnerObject;
-                return a;
+                GameObject item = (GameObject) Object.Instantiate(prefab);
+                item.GetComponent<EnvironmentDistanceSpawn>().player = Camera.main.GetComponent<GameManager>().player;
+                item.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner = Camera.main.GetComponent<GameManager>().environmentSpawnerObject;
+                return item;
             }
         }
         else
@@ -63,19 +63,19 @@ public class PoolManager
 
             for (int i = 0; i < initialPoolSize; i++)
             {
-                GameObject a = (GameObject)Object.Instantiate(prefab);
+                GameObject item = (GameObject)Object.Instantiate(prefab);
                 // Requires EnvironmentDistanceSpawn on the prefab and GameManager on the main
                 // camera, or this throws.
-                if (a.GetComponent<EnvironmentDistanceSpawn>().player == null)
+                if (item.GetComponent<EnvironmentDistanceSpawn>().player == null)
                 {
-                    a.GetComponent<EnvironmentDistanceSpawn>().player = Camera.main.GetComponent<GameManager>().player;
+                    item.GetComponent<EnvironmentDistanceSpawn>().player = Camera.main.GetComponent<GameManager>().player;
                 }
-                if (a.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner == null)
+                if (item.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner == null)
                 {
-                    a.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner = Camera.main.GetComponent<GameManager>().environmentSpawnerObject;
+                    item.GetComponent<EnvironmentDistanceSpawn>().environmentSpawner = Camera.main.GetComponent<GameManager>().environmentSpawnerObject;
                 }
-                poolList.Add(a);
-                a.SetActive(false);
+                poolList.Add(item);
+                item.SetActive(false);
             }
             pools.Add(prefab, poolList);
         }

@@ -43,7 +43,7 @@ public class ShopManager : MonoBehaviour
     private string pirateSkinLockString;
     private string shopBtnText;
     private int totalCoinsAllTime;
-    private float charWidthGameScore;
+    private float accumulatedCharWidth;
     private float charWidthNinja;
     private float charWidthPirate;
     private string itemName;
@@ -453,13 +453,13 @@ public class ShopManager : MonoBehaviour
 
                 // Text starts 32 px right of the icon. Each glyph is advanced by its own texture
                 // width, so the font does not need fixed-width characters.
-                charWidthGameScore = 32f;
+                accumulatedCharWidth = 32f;
 
                 for (int i = 0; i < fundsToCharArray.Length; i++)
                 {
                     Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", fundsToCharArray[i]);
-                    GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height * .15f) - buttonSpacing - (Screen.height * .3f) - 32 + charWidthGameScore, guiMinimalStartPos + 20, charTexture.width, charTexture.height), charTexture);
-                    charWidthGameScore += charTexture.width;
+                    GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height * .15f) - buttonSpacing - (Screen.height * .3f) - 32 + accumulatedCharWidth, guiMinimalStartPos + 20, charTexture.width, charTexture.height), charTexture);
+                    accumulatedCharWidth += charTexture.width;
                 }
 
                 //items
@@ -481,12 +481,12 @@ public class ShopManager : MonoBehaviour
                     GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .3f) - buttonSpacing - (Screen.height * .15f), (Screen.height / 2) - (Screen.height * 0.2f) - 2, 32, 32), coinIcon);
 
                     char[] buyAmountToCost = speedUpItemCost.ToString().ToCharArray();
-                    charWidthGameScore = 0f;
+                    accumulatedCharWidth = 0f;
                     for (int i = 0; i < buyAmountToCost.Length; i++)
                     {
                         Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyAmountToCost[i]);
-                        GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .3f) - buttonSpacing - (Screen.height * .15f) + 32 + charWidthGameScore, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
-                        charWidthGameScore += charTexture.width;
+                        GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .3f) - buttonSpacing - (Screen.height * .15f) + 32 + accumulatedCharWidth, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
+                        accumulatedCharWidth += charTexture.width;
                     }
 
 
@@ -515,12 +515,12 @@ public class ShopManager : MonoBehaviour
                     GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .15f), (Screen.height / 2) - (Screen.height * 0.2f) - 2, 32, 32), coinIcon);
 
                     char[] buyAmountToCost2 = cleanScreenItemCost.ToString().ToCharArray();
-                    charWidthGameScore = 0f;
+                    accumulatedCharWidth = 0f;
                     for (int i = 0; i < buyAmountToCost2.Length; i++)
                     {
                         Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyAmountToCost2[i]);
-                        GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .15f) + 32 + charWidthGameScore, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
-                        charWidthGameScore += charTexture.width;
+                        GUI.DrawTexture(new Rect((Screen.width / 2) - (Screen.height * .15f) + 32 + accumulatedCharWidth, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
+                        accumulatedCharWidth += charTexture.width;
                     }
 
 
@@ -547,12 +547,12 @@ public class ShopManager : MonoBehaviour
                     GUI.DrawTexture(new Rect((Screen.width / 2) + (Screen.height * .15f) + buttonSpacing, (Screen.height / 2) - (Screen.height * 0.2f) - 2, 32, 32), coinIcon);
 
                     char[] buyAmountToCost3 = warpItemCost.ToString().ToCharArray();
-                    charWidthGameScore = 0f;
+                    accumulatedCharWidth = 0f;
                     for (int i = 0; i < buyAmountToCost3.Length; i++)
                     {
                         Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyAmountToCost3[i]);
-                        GUI.DrawTexture(new Rect((Screen.width / 2) + buttonSpacing + (Screen.height * .15f) + 32 + charWidthGameScore, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
-                        charWidthGameScore += charTexture.width;
+                        GUI.DrawTexture(new Rect((Screen.width / 2) + buttonSpacing + (Screen.height * .15f) + 32 + accumulatedCharWidth, (Screen.height / 2) - (Screen.height * 0.2f) - 2, charTexture.width, charTexture.height), charTexture);
+                        accumulatedCharWidth += charTexture.width;
                     }
 
 
@@ -659,15 +659,15 @@ public class ShopManager : MonoBehaviour
                 // The error line stays visible until an item button or the shop button clears it.
                 if (showShopErrorMessage)
                 {
-                    char[] buyAmountToCost6 = shopErrorMessage.ToCharArray();
+                    char[] shopErrorMessageChars = shopErrorMessage.ToCharArray();
                     // Adds 5 % of the screen width to the start offset. This and the −64 shift
                     // place the message slightly differently from the coin row.
-                    charWidthGameScore = Screen.width * .05f;
-                    for (int i = 0; i < buyAmountToCost6.Length; i++)
+                    accumulatedCharWidth = Screen.width * .05f;
+                    for (int i = 0; i < shopErrorMessageChars.Length; i++)
                     {
-                        Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyAmountToCost6[i]);
-                        GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height*.15f) - buttonSpacing - (Screen.height * .3f) - 64 + charWidthGameScore, guiMinimalStartPos + 64, charTexture.width, charTexture.height), charTexture);
-                        charWidthGameScore += charTexture.width;
+                        Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", shopErrorMessageChars[i]);
+                        GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height*.15f) - buttonSpacing - (Screen.height * .3f) - 64 + accumulatedCharWidth, guiMinimalStartPos + 64, charTexture.width, charTexture.height), charTexture);
+                        accumulatedCharWidth += charTexture.width;
                     }
 
                 }
@@ -732,14 +732,14 @@ public class ShopManager : MonoBehaviour
 
                         string buyItemQuestion = "Buy Speed Up - item?";
                         char[] buyItemQuestionToCharArray = buyItemQuestion.ToCharArray();
-                        charWidthGameScore = 0f;
+                        accumulatedCharWidth = 0f;
                         for (int i = 0; i < buyItemQuestionToCharArray.Length; i++)
                         {
                             Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyItemQuestionToCharArray[i]);
                             // The question text uses fixed pixel offsets (−288 + 50 from the
                             // centre), so its position does not scale with the screen.
-                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + charWidthGameScore + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
-                            charWidthGameScore += charTexture.width;
+                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + accumulatedCharWidth + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
+                            accumulatedCharWidth += charTexture.width;
                         }
 
 
@@ -772,12 +772,12 @@ public class ShopManager : MonoBehaviour
 
                         string buyItemQuestion2 = "Buy Clean Screen - item?";
                         char[] buyItemQuestionToCharArray2 = buyItemQuestion2.ToCharArray();
-                        charWidthGameScore = 0f;
+                        accumulatedCharWidth = 0f;
                         for (int i = 0; i < buyItemQuestionToCharArray2.Length; i++)
                         {
                             Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyItemQuestionToCharArray2[i]);
-                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + charWidthGameScore + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
-                            charWidthGameScore += charTexture.width;
+                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + accumulatedCharWidth + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
+                            accumulatedCharWidth += charTexture.width;
                         }
 
 
@@ -805,12 +805,12 @@ public class ShopManager : MonoBehaviour
 
                         string buyItemQuestion3 = "Buy Warp - item?";
                         char[] buyItemQuestionToCharArray3 = buyItemQuestion3.ToCharArray();
-                        charWidthGameScore = 0f;
+                        accumulatedCharWidth = 0f;
                         for (int i = 0; i < buyItemQuestionToCharArray3.Length; i++)
                         {
                             Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyItemQuestionToCharArray3[i]);
-                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + charWidthGameScore + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
-                            charWidthGameScore += charTexture.width;
+                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + accumulatedCharWidth + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
+                            accumulatedCharWidth += charTexture.width;
                         }
 
 
@@ -873,12 +873,12 @@ public class ShopManager : MonoBehaviour
 
                         string buyItemQuestion5 = "Buy Pirate - skin?";
                         char[] buyItemQuestionToCharArray5 = buyItemQuestion5.ToCharArray();
-                        charWidthGameScore = 0f;
+                        accumulatedCharWidth = 0f;
                         for (int i = 0; i < buyItemQuestionToCharArray5.Length; i++)
                         {
                             Texture charTexture = FontSpriteManager.instance.GetFontCharacter("NormalFont", buyItemQuestionToCharArray5[i]);
-                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + charWidthGameScore + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
-                            charWidthGameScore += charTexture.width;
+                            GUI.DrawTexture(new Rect(Screen.width / 2 - 288 + accumulatedCharWidth + 50, (Screen.height / 2) - 64, charTexture.width, charTexture.height), charTexture);
+                            accumulatedCharWidth += charTexture.width;
                         }
 
 
